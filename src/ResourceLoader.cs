@@ -1,0 +1,27 @@
+namespace App
+{
+    /// <summary>
+    /// Holds the raw bytes of one manifest resource, read once when the type is first touched.
+    /// </summary>
+    internal sealed class ResourceLoader
+    {
+        internal static readonly byte[] resourceBytes;
+
+        static ResourceLoader()
+        {
+            if (resourceBytes == null)
+            {
+                System.Reflection.Assembly assembly = AssemblyLocator.LoadAssemblyEntered();
+                string assemblyName = NameResolver.Resolve(AssemblyInfoReader.GetAssemblyName(assembly));
+                // The resource name is the resolved assembly name joined with itself.
+                System.IO.Stream stream = ResourceStreamOpener.GetManifestResourceStream(assembly,
+                    PromptStringJoiner.Join(assemblyName, NameResolver.Resolve(AssemblyInfoReader.GetAssemblyName(assembly))));
+                resourceBytes = StreamBuffer.ReadStream(stream);
+            }
+        }
+
+        public ResourceLoader()
+        {
+        }
+    }
+}

@@ -1,0 +1,150 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+namespace App
+{
+    public sealed partial class SettingsDialog : Form
+    {
+        private string minValue;
+        private string maxValue;
+        private double resultParam;
+        private bool isMetric;
+        private Autodesk.Internal.Windows.ControlToolTip conicToolTip;
+        private IContainer components;
+        private GroupBox conicType;
+        private RadioButton conicTypeRectHipe;
+        private RadioButton conicTypeEquilatera;
+        private GroupBox subdivEdges;
+        private RadioButton subdivVertices;
+        private RadioButton subdivNone;
+        private ComboBox subdivMethod;
+        private Label subdivMethodLabel;
+        private RadioButton subdivProportion;
+        private TextBox subdivValue;
+        private Label subdivValueLabel;
+        private GroupBox conicUnits;
+        private RadioButton engineeringUnit;
+        private RadioButton specificStage;
+        private RadioButton architectUnit;
+        private RadioButton fractionalUnit;
+        private RadioButton decimalUnit;
+        private RadioButton scientificUnit;
+        private PictureBox imagenCuadro;
+        private Button cancelButton;
+        private Button okButton;
+        private Button revertButton;
+        private Button helpButton;
+        private static Autodesk.Windows.TaskDialogCallback helpRequested;
+        /// <summary>
+        /// Fills the controls from saved settings; any missing value falls back to 0 or to the
+        /// coded default.
+        /// </summary>
+        public SettingsDialog()
+        {
+            InitializeComponent();
+            TextAssigner.SetText(this, ResourceLoader.GetString(449));
+            PictureColorSetter.ApplyBackgroundColour(imagenCuadro, ColorFactory.FromArgb(254, 252, 240));
+            int subdiv = 0;
+            int subdivSet1 = 0;
+            int subdivSet2 = 0;
+            int subdivSet3 = 0;
+            ConfigurationLoader parameters;
+            // If reading fails partway through, the values read so far are kept and the rest keep
+            // their defaults.
+            try
+            {
+                parameters = new ConfigurationLoader(ResourceLoader.GetString(1));
+                // A stored 0 means metric; any other value means not metric.
+                isMetric = parameters.GetInt(ResourceLoader.GetString(892)) == 0;
+                subdiv = parameters.GetInt(ResourceLoader.GetString(905));
+                subdivSet1 = parameters.GetInt(ResourceLoader.GetString(916));
+                subdivSet2 = parameters.GetInt(ResourceLoader.GetString(925));
+                subdivSet3 = parameters.GetInt(ResourceLoader.GetString(936));
+                // The defaults 0.25 and 0.75 are used only when the key is missing; the text is
+                // formatted for display.
+                minValue = NumberFormatter.ToString(parameters.GetDouble(ResourceLoader.GetString(959), 0.25));
+                maxValue = NumberFormatter.ToString(parameters.GetDouble(ResourceLoader.GetString(968), 0.75));
+            }
+            catch
+            {
+            }
+
+            // 0 shows the min value, 1 shows a fixed text with the box disabled, and any other
+            // value shows the max value.
+            switch (subdivSet1)
+            {
+                case 0:
+                    CheckSetter.SetRadioButtonByName(subdivNone, true);
+                    TextAssigner.SetText(subdivValueLabel, ResourceLoader.GetString(514));
+                    TextAssigner.SetText(subdivValue, minValue);
+                    // The value box is only enabled when subdiv is 0; otherwise it is left in its
+                    // designer state.
+                    if (subdiv == 0)
+                        EnabledSetter.SetTextBoxActive(subdivValue, true);
+                    break;
+                case 1:
+                    CheckSetter.SetRadioButtonByName(subdivVertices, true);
+                    TextAssigner.SetText(subdivValueLabel, ResourceLoader.GetString(577));
+                    TextAssigner.SetText(subdivValue, ResourceLoader.GetString(604));
+                    EnabledSetter.SetTextBoxActive(subdivValue, false);
+                    break;
+                default:
+                    CheckSetter.SetRadioButtonByName(subdivProportion, true);
+                    TextAssigner.SetText(subdivValueLabel, ResourceLoader.GetString(611));
+                    TextAssigner.SetText(subdivValue, maxValue);
+                    if (subdiv == 0) EnabledSetter.SetTextBoxActive(subdivValue, true);
+                    break;
+            }
+            // subdivSet2 is used directly as the combo index, so it must lie within the item
+            // count.
+            ComboSelector.SetSelection(subdivMethod, subdivSet2);
+            // Units 0 to 4 map to their own buttons; any other value, negative included, selects
+            // fractional.
+            switch (subdivSet3)
+            {
+                case 0:
+                    CheckSetter.SetRadioButtonByName(architectUnit, true);
+                    break;
+                case 1:
+                    CheckSetter.SetRadioButtonByName(specificStage, true);
+                    break;
+                case 2:
+                    CheckSetter.SetRadioButtonByName(engineeringUnit, true);
+                    break;
+                case 3:
+                    CheckSetter.SetRadioButtonByName(scientificUnit, true);
+                    break;
+                case 4:
+                    CheckSetter.SetRadioButtonByName(decimalUnit, true);
+                    break;
+                default:
+                    CheckSetter.SetRadioButtonByName(fractionalUnit, true);
+                    break;
+            }
+            // subdiv also picks the conic type: 0 selects one radio button and any other value
+            // selects the other.
+            if (subdiv == 0)
+                CheckSetter.SetRadioButtonByName(conicTypeRectHipe, true);
+            else
+                CheckSetter.SetRadioButtonByName(conicTypeEquilatera, true);
+            // The tooltip is created after all control values are set and before the tooltips are
+            // attached.
+            conicToolTip = new Autodesk.Internal.Windows.ControlToolTip();
+            InitializeToolTips();
+        }
+
+        /// <summary>
+        /// Designer components are disposed only on an explicit Dispose, never from the finalizer;
+        /// the base form is always called.
+        /// </summary>
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                if (components != null)
+                    ComponentDisposer.DisposeComponents(components);
+            }
+            BaseDisposer.DisposeForm(this, disposing);
+        }
+    }
+}
