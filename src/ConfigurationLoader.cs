@@ -33,6 +33,32 @@ namespace App
          this.scopeName = name;
          this.section = Autodesk.AutoCAD.ApplicationServices.Application.UserConfigurationManager.OpenCurrentProfile();
       }
+
+      /// <summary>
+      /// Throws when the key is missing, so that callers without a default stop reading.
+      /// </summary>
+      public int GetInt(string key)
+      {
+         object value = this.section.OpenSubsection(this.scopeName).ReadProperty(key, null);
+         if (value == null)
+            throw new System.Collections.Generic.KeyNotFoundException(key);
+         return System.Convert.ToInt32(value, System.Globalization.CultureInfo.InvariantCulture);
+      }
+
+      public int GetInt(string key, int defaultValue)
+      {
+         return System.Convert.ToInt32(this.section.OpenSubsection(this.scopeName).ReadProperty(key, defaultValue), System.Globalization.CultureInfo.InvariantCulture);
+      }
+
+      public double GetDouble(string key, double defaultValue)
+      {
+         return System.Convert.ToDouble(this.section.OpenSubsection(this.scopeName).ReadProperty(key, defaultValue), System.Globalization.CultureInfo.InvariantCulture);
+      }
+
+      public void SetInt(string key, int value)
+      {
+         this.section.OpenSubsection(this.scopeName).WriteProperty(key, value);
+      }
    }
 
 }

@@ -16,6 +16,13 @@ namespace App
       }
 #endregion Constructor
 
+#region Methods
+      public static Point3d MidPoint(Point3d first, Point3d second)
+      {
+         return first + (second - first) / 2.0;
+      }
+#endregion Methods
+
 #region Fields
       static Tolerance tol=new Tolerance(1E-06, 1E-06);
 #endregion Fields

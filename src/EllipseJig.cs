@@ -55,6 +55,11 @@ namespace App
             this.viewPlane = new Plane(Point3d.Origin.TransformBy(transform), this.xDirection);
         }
 
+        internal Entity DraggedEntity
+        {
+            get { return base.Entity; }
+        }
+
         protected override SamplerStatus Sampler(JigPrompts jp)
         {
             JigPromptPointOptions options = new JigPromptPointOptions(Resources.SelectPoint) {

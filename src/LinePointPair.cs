@@ -25,5 +25,15 @@ namespace App
             this.line = line;
             this.point = point;
         }
+
+        public Point3d GetPoint()
+        {
+            return this.point;
+        }
+
+        public Line3d GetLine()
+        {
+            return this.line;
+        }
     }
 }

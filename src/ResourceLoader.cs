@@ -23,5 +23,14 @@ namespace App
         public ResourceLoader()
         {
         }
+
+        /// <summary>
+        /// Hands back the id itself as text: the hidden string table is neither shipped nor decoded,
+        /// so each id still names one distinct key, snap, variable or label.
+        /// </summary>
+        internal static string GetString(int id)
+        {
+            return id.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
     }
 }

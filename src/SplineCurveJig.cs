@@ -15,7 +15,7 @@ namespace App
         private Line3d perpendicularLine;
         private Line3d guideLine;
         private int pointIndex;
-        private SplineGeometry geometry;
+        private ArcFitter geometry;
         private Point3d startPoint;
         private Point3d endPoint;
         private Plane drawingPlane;

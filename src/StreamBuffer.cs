@@ -27,5 +27,18 @@ namespace App
         public StreamBuffer()
         {
         }
+
+        /// <summary>
+        /// All bytes of the stream; a resource that is not there (null) gives none.
+        /// </summary>
+        internal static byte[] ReadStream(System.IO.Stream stream)
+        {
+            using (System.IO.MemoryStream memory = new System.IO.MemoryStream())
+            {
+                if (stream != null)
+                    stream.CopyTo(memory);
+                return memory.ToArray();
+            }
+        }
     }
 }
