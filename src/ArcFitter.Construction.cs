@@ -157,9 +157,10 @@ namespace App
         /// <summary>
         /// The rational quadratic from point 1 to point 2 through point 3. Point 3's barycentric
         /// coordinates b0, b1, b2 in the triangle point 1, corner, point 2 give the weight
-        /// w = b1 / (2·sqrt(b0·b2)); a negative w draws the arc on the far side of the chord. Nothing
-        /// is built for parallel tangents, for a point 3 on the chord, or for an arc that would
-        /// pass through infinity.
+        /// w = b1 / (2·sqrt(b0·b2)); w and -w give the same conic. A negative w draws the arc on the
+        /// far side of the chord, through point 3, unless that arc would run through infinity: then
+        /// the arc on the near side is drawn. Nothing is built for parallel tangents, for points 1
+        /// and 2 on two branches, or for a point 3 on the chord.
         /// </summary>
         private void ComputeConic()
         {
@@ -174,8 +175,10 @@ namespace App
             if (double.IsNaN(b1) || b0 * b2 <= 0.0)
                 return;
             double weight = b1 / (2.0 * Math.Sqrt(b0 * b2));
-            if (MathAbs.Abs(weight) < 1e-9 || weight <= -1.0)
+            if (MathAbs.Abs(weight) < 1e-9)
                 return;
+            if (weight <= -1.0)
+                weight = -weight;
             fittedCurve = new NurbCurve3d(2, new KnotCollection { 0, 0, 0, 1, 1, 1 }, new Point3dCollection { point1, corner, point2 }, new DoubleCollection { 1, weight, 1 }, false);
         }
 

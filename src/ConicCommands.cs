@@ -60,7 +60,7 @@ namespace App
             Curve3d curve = fitter.GetCurve();
             CircularArc3d circle = curve as CircularArc3d;
             if (curve == null)
-                editor.WriteMessage("\nNo conic: the conditions are degenerate or contradict each other, or the arc between the first two contacts would run through infinity.\n");
+                editor.WriteMessage("\nNo conic: the conditions are degenerate, or the first two contacts have parallel tangents or lie on two branches.\n");
             else if (circle != null)
             {
                 AddToDrawing(new Circle(circle.Center, circle.Normal, circle.Radius));
