@@ -26,7 +26,7 @@ namespace App
             UpdateConics((short)SystemVariableReader.GetSystemVariable(ResourceLoader.GetString(79)));
         }
 
-        private void UpdateSysvarChanged(object sender, Autodesk.AutoCAD.ApplicationServices.SystemVariableChangedEventArgs e)
+        private static void UpdateSysvarChanged(object sender, Autodesk.AutoCAD.ApplicationServices.SystemVariableChangedEventArgs e)
         {
             UpdateSysvarChanged();
         }

@@ -13,11 +13,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
 {
     public delegate void SystemVariableChangedEventHandler(object sender, SystemVariableChangedEventArgs e);
 
-    public class SystemVariableChangedEventArgs : EventArgs
-    {
-        public SystemVariableChangedEventArgs(string name) { Name = name; }
-        public string Name { get; }
-    }
+    public class SystemVariableChangedEventArgs : EventArgs { }
 
     public static class Application
     {
@@ -36,7 +32,7 @@ namespace Autodesk.AutoCAD.ApplicationServices
         public static void SetSystemVariable(string name, object value)
         {
             variables[name] = value;
-            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs(name));
+            SystemVariableChanged?.Invoke(null, new SystemVariableChangedEventArgs());
         }
 
         public static DialogResult ShowModalDialog(Form form) => form.ShowDialog();

@@ -74,7 +74,6 @@ namespace Autodesk.AutoCAD.Geometry
         }
 
         public static Point3d operator +(Point3d p, Vector3d v) => new Point3d(p.X + v.X, p.Y + v.Y, p.Z + v.Z);
-        public static Point3d operator -(Point3d p, Vector3d v) => new Point3d(p.X - v.X, p.Y - v.Y, p.Z - v.Z);
         public static Vector3d operator -(Point3d a, Point3d b) => new Vector3d(a.X - b.X, a.Y - b.Y, a.Z - b.Z);
         public static bool operator ==(Point3d a, Point3d b) => a.X == b.X && a.Y == b.Y && a.Z == b.Z;
         public static bool operator !=(Point3d a, Point3d b) => !(a == b);
@@ -147,9 +146,8 @@ namespace Autodesk.AutoCAD.Geometry
 
     public class PointOnCurve3d
     {
-        public PointOnCurve3d(Point3d point, double parameter) { Point = point; Parameter = parameter; }
+        public PointOnCurve3d(Point3d point) { Point = point; }
         public Point3d Point { get; }
-        public double Parameter { get; }
     }
 
     public abstract class Curve3d : IDisposable
@@ -161,7 +159,7 @@ namespace Autodesk.AutoCAD.Geometry
         {
             Interval range = GetInterval();
             double t = ClosestParameter(EvaluatePoint, range.LowerBound, range.UpperBound, point);
-            return new PointOnCurve3d(EvaluatePoint(t), t);
+            return new PointOnCurve3d(EvaluatePoint(t));
         }
 
         /// <summary>Points at equal parameter steps, both ends included.</summary>
@@ -172,7 +170,7 @@ namespace Autodesk.AutoCAD.Geometry
             for (int i = 0; i < count; i++)
             {
                 double t = range.LowerBound + (range.UpperBound - range.LowerBound) * i / (count - 1);
-                points[i] = new PointOnCurve3d(EvaluatePoint(t), t);
+                points[i] = new PointOnCurve3d(EvaluatePoint(t));
             }
             return points;
         }
