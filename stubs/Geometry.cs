@@ -178,7 +178,7 @@ namespace Autodesk.AutoCAD.Geometry
         public void Dispose() { }
 
         /// <summary>Parameter of the closest point: a coarse scan, then a narrowing search.</summary>
-        public static double ClosestParameter(Func<double, Point3d> evaluate, double lower, double upper, Point3d point)
+        internal static double ClosestParameter(Func<double, Point3d> evaluate, double lower, double upper, Point3d point)
         {
             const int steps = 512;
             double step = (upper - lower) / steps, best = lower;
