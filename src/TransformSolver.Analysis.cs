@@ -48,7 +48,7 @@ namespace App
             mRot[0, 1] = -Math.Sin(angle);
             mRot[1, 0] = Math.Sin(angle);
             mRot[1, 1] = Math.Cos(angle);
-            int major = MathAbs.Abs(AxisTerm(0)) <= MathAbs.Abs(AxisTerm(1)) ? 0 : 1;
+            int major = MajorAxis();
             axialMajorSlope = mRot[1, major] / mRot[0, major];
             axialMinorSlope = mRot[1, 1 - major] / mRot[0, 1 - major];
         }
@@ -74,7 +74,7 @@ namespace App
             nodalHalf = new Vector(2);
             nodalHalf[0] = Math.Sqrt(-shifted / AxisTerm(0));
             nodalHalf[1] = Math.Sqrt(-shifted / AxisTerm(1));
-            int major = MathAbs.Abs(AxisTerm(0)) <= MathAbs.Abs(AxisTerm(1)) ? 0 : 1;
+            int major = MajorAxis();
             nodalMajorSemiAxis = new Vector(2);
             nodalMajorSemiAxis[0] = mRot[0, major] * nodalHalf[major];
             nodalMajorSemiAxis[1] = mRot[1, major] * nodalHalf[major];
@@ -88,6 +88,14 @@ namespace App
             double x = mRot[0, axis];
             double y = mRot[1, axis];
             return p * x * x + q * x * y + r * y * y;
+        }
+
+        /// <summary>
+        /// The rotated axis, 0 or 1, with the smaller quadratic term.
+        /// </summary>
+        private int MajorAxis()
+        {
+            return MathAbs.Abs(AxisTerm(0)) <= MathAbs.Abs(AxisTerm(1)) ? 0 : 1;
         }
 
         private static Direction SignOf(double value)
