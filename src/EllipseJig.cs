@@ -87,18 +87,18 @@ namespace App
         protected override bool Update()
         {
             Point3d projected;
-            // A cursor on the view plane is projected along the view direction, otherwise along
-            // the transformed X direction.
-            if (this.viewPlane.IsOn(this.cursorPoint))
-            {
-                projected = this.cursorPoint.Project(this.ellipsePlane, this.viewDirection);
-            }
-            else
-            {
-                projected = this.cursorPoint.Project(this.ellipsePlane, this.xDirection);
-            }
             try
             {
+                // A cursor on the view plane is projected along the view direction, otherwise along
+                // the transformed X direction.
+                if (this.viewPlane.IsOn(this.cursorPoint))
+                {
+                    projected = this.cursorPoint.Project(this.ellipsePlane, this.viewDirection);
+                }
+                else
+                {
+                    projected = this.cursorPoint.Project(this.ellipsePlane, this.xDirection);
+                }
                 // Geometry failures, such as a projection parallel to the plane, are caught below
                 // and reported as a failed update.
                 this.closestPoint = this.fullEllipse.GetClosestPointTo(projected, this.viewDirection, false);

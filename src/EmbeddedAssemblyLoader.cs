@@ -22,9 +22,7 @@ namespace App
                     // stays null.
                     if (NameMatcher.Contains(assemblyName, resourceName))
                     {
-                        // The stream is opened by the resolved assembly name, not by the matched
-                        // resource name.
-                        System.IO.Stream stream = ResourceStreamOpener.GetManifestResourceStream(assembly, assemblyName);
+                        System.IO.Stream stream = ResourceStreamOpener.GetManifestResourceStream(assembly, resourceName);
                         byte[] libraryData = StreamBuffer.ReadStream(stream);
                         s_Assembly = AssemblyFactory.ByteArrayReader(libraryData);
                         break;

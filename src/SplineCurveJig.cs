@@ -60,18 +60,18 @@ namespace App
         protected override bool Update()
         {
             Point3d projected;
-            // A cursor on the view plane is projected along the first direction, otherwise along
-            // the second.
-            if (this.viewPlane.IsOn(this.cursorPoint))
-            {
-                projected = this.cursorPoint.Project(this.projectionPlane, this.firstDirection);
-            }
-            else
-            {
-                projected = this.cursorPoint.Project(this.projectionPlane, this.secondDirection);
-            }
             try
             {
+                // A cursor on the view plane is projected along the first direction, otherwise along
+                // the second.
+                if (this.viewPlane.IsOn(this.cursorPoint))
+                {
+                    projected = this.cursorPoint.Project(this.projectionPlane, this.firstDirection);
+                }
+                else
+                {
+                    projected = this.cursorPoint.Project(this.projectionPlane, this.secondDirection);
+                }
                 this.curvePoint = this.geometry.GetCurve().GetClosestPointTo(projected).Point;
                 // Landing exactly on an end of the helper curve makes the helper curve
                 // recalculate, after which the cached ends and the closest point are refreshed.

@@ -56,18 +56,18 @@ namespace App
         protected override bool Update()
         {
             Point3d projected;
-            // A cursor on the view plane is projected along the first direction, otherwise along
-            // the second.
-            if (this.viewPlane.IsOn(this.cursorPoint))
-            {
-                projected = this.cursorPoint.Project(this.projectionPlane, this.firstDirection);
-            }
-            else
-            {
-                projected = this.cursorPoint.Project(this.projectionPlane, this.secondDirection);
-            }
             try
             {
+                // A cursor on the view plane is projected along the first direction, otherwise along
+                // the second.
+                if (this.viewPlane.IsOn(this.cursorPoint))
+                {
+                    projected = this.cursorPoint.Project(this.projectionPlane, this.firstDirection);
+                }
+                else
+                {
+                    projected = this.cursorPoint.Project(this.projectionPlane, this.secondDirection);
+                }
                 this.curvePoint = this.geometry.GetCurve().GetClosestPointTo(projected).Point;
                 // At an exact end point, the helper curve is recalculated and the cached ends are
                 // refreshed before the point is searched again.

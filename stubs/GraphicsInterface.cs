@@ -9,6 +9,7 @@ namespace Autodesk.AutoCAD.GraphicsInterface
 {
     public abstract class Glyph
     {
+        /// <summary>The host hands the snap point in eye coordinates.</summary>
         public abstract void SetLocation(Point3d point);
         protected abstract void SubViewportDraw(ViewportDraw vd);
         public void Draw(ViewportDraw vd) => SubViewportDraw(vd);

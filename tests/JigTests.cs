@@ -27,7 +27,7 @@ public class JigTests
         Host.Start();
         Ellipse ellipse = AddEllipse();
         Point3d fixedEnd = start ? ellipse.EndPoint : ellipse.StartPoint;
-        Host.Type(new ConicCommands().DragEllipseEnd, pick, "3,3", "0,-3", "");
+        Host.Type(new ConicCommands().DragEllipseEnd, pick, "3,3", "3,3,1", "0,-3", "");
         Assert.True((start ? ellipse.StartPoint : ellipse.EndPoint).IsEqualTo(new Point3d(0, -2, 0), new Tolerance(1e-6, 1e-6)));
         Assert.True((start ? ellipse.EndPoint : ellipse.StartPoint).IsEqualTo(fixedEnd, Exact));
     }
@@ -68,7 +68,7 @@ public class JigTests
         Polyline polyline = FitParabola();
         Point3d fixedEnd = polyline.StartPoint;
         Action drag = rational ? (Action)new ConicCommands().DragConicArcEnd : new ConicCommands().DragPlainConicArcEnd;
-        Host.Type(drag, "3,2.25", "4.1,4.2", "6,9", "");
+        Host.Type(drag, "3,2.25", "4.1,4.2", "4.1,4.2,1", "6,9", "");
         Assert.True(polyline.StartPoint.IsEqualTo(fixedEnd, Exact));
         Assert.True(polyline.EndPoint.X > 5);
         Assert.All(Vertices(polyline), p => Assert.Equal(p.X * p.X / 4, p.Y, 9));
