@@ -96,10 +96,5 @@ namespace App
             foreach (Button button in new[] { this.okButton, this.cancelButton, this.revertButton, this.helpButton })
                 this.conicToolTip.SetToolTip(button, button.Text);
         }
-
-        internal void DisposeBase(bool disposing)
-        {
-            base.Dispose(disposing);
-        }
     }
 }

@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing;
 using System.Windows.Forms;
 
 namespace App
@@ -42,8 +43,8 @@ namespace App
         public SettingsDialog()
         {
             InitializeComponent();
-            TextAssigner.SetText(this, ResourceLoader.GetString(449));
-            PictureColorSetter.ApplyBackgroundColour(imagenCuadro, ColorFactory.FromArgb(254, 252, 240));
+            this.Text = ResourceLoader.GetString(449);
+            imagenCuadro.BackColor = Color.FromArgb(254, 252, 240);
             int subdiv = 0;
             int subdivSet1 = 0;
             int subdivSet2 = 0;
@@ -62,8 +63,8 @@ namespace App
                 subdivSet3 = parameters.GetInt(ResourceLoader.GetString(936));
                 // The defaults 0.25 and 0.75 are used only when the key is missing; the text is
                 // formatted for display.
-                minValue = NumberFormatter.ToString(parameters.GetDouble(ResourceLoader.GetString(959), 0.25));
-                maxValue = NumberFormatter.ToString(parameters.GetDouble(ResourceLoader.GetString(968), 0.75));
+                minValue = parameters.GetDouble(ResourceLoader.GetString(959), 0.25).ToString();
+                maxValue = parameters.GetDouble(ResourceLoader.GetString(968), 0.75).ToString();
             }
             catch
             {
@@ -74,59 +75,59 @@ namespace App
             switch (subdivSet1)
             {
                 case 0:
-                    CheckSetter.SetRadioButtonByName(subdivNone, true);
-                    TextAssigner.SetText(subdivValueLabel, ResourceLoader.GetString(514));
-                    TextAssigner.SetText(subdivValue, minValue);
+                    subdivNone.Checked = true;
+                    subdivValueLabel.Text = ResourceLoader.GetString(514);
+                    subdivValue.Text = minValue;
                     // The value box is only enabled when subdiv is 0; otherwise it is left in its
                     // designer state.
                     if (subdiv == 0)
-                        EnabledSetter.SetTextBoxActive(subdivValue, true);
+                        subdivValue.Enabled = true;
                     break;
                 case 1:
-                    CheckSetter.SetRadioButtonByName(subdivVertices, true);
-                    TextAssigner.SetText(subdivValueLabel, ResourceLoader.GetString(577));
-                    TextAssigner.SetText(subdivValue, ResourceLoader.GetString(604));
-                    EnabledSetter.SetTextBoxActive(subdivValue, false);
+                    subdivVertices.Checked = true;
+                    subdivValueLabel.Text = ResourceLoader.GetString(577);
+                    subdivValue.Text = ResourceLoader.GetString(604);
+                    subdivValue.Enabled = false;
                     break;
                 default:
-                    CheckSetter.SetRadioButtonByName(subdivProportion, true);
-                    TextAssigner.SetText(subdivValueLabel, ResourceLoader.GetString(611));
-                    TextAssigner.SetText(subdivValue, maxValue);
-                    if (subdiv == 0) EnabledSetter.SetTextBoxActive(subdivValue, true);
+                    subdivProportion.Checked = true;
+                    subdivValueLabel.Text = ResourceLoader.GetString(611);
+                    subdivValue.Text = maxValue;
+                    if (subdiv == 0) subdivValue.Enabled = true;
                     break;
             }
             // subdivSet2 is used directly as the combo index, so it must lie within the item
             // count.
-            ComboSelector.SetSelection(subdivMethod, subdivSet2);
+            subdivMethod.SelectedIndex = subdivSet2;
             // Units 0 to 4 map to their own buttons; any other value, negative included, selects
             // fractional.
             switch (subdivSet3)
             {
                 case 0:
-                    CheckSetter.SetRadioButtonByName(architectUnit, true);
+                    architectUnit.Checked = true;
                     break;
                 case 1:
-                    CheckSetter.SetRadioButtonByName(specificStage, true);
+                    specificStage.Checked = true;
                     break;
                 case 2:
-                    CheckSetter.SetRadioButtonByName(engineeringUnit, true);
+                    engineeringUnit.Checked = true;
                     break;
                 case 3:
-                    CheckSetter.SetRadioButtonByName(scientificUnit, true);
+                    scientificUnit.Checked = true;
                     break;
                 case 4:
-                    CheckSetter.SetRadioButtonByName(decimalUnit, true);
+                    decimalUnit.Checked = true;
                     break;
                 default:
-                    CheckSetter.SetRadioButtonByName(fractionalUnit, true);
+                    fractionalUnit.Checked = true;
                     break;
             }
             // subdiv also picks the conic type: 0 selects one radio button and any other value
             // selects the other.
             if (subdiv == 0)
-                CheckSetter.SetRadioButtonByName(conicTypeRectHipe, true);
+                conicTypeRectHipe.Checked = true;
             else
-                CheckSetter.SetRadioButtonByName(conicTypeEquilatera, true);
+                conicTypeEquilatera.Checked = true;
             // The tooltip is created after all control values are set and before the tooltips are
             // attached.
             conicToolTip = new Autodesk.Internal.Windows.ControlToolTip();
@@ -142,9 +143,9 @@ namespace App
             if (disposing)
             {
                 if (components != null)
-                    ComponentDisposer.DisposeComponents(components);
+                    components.Dispose();
             }
-            BaseDisposer.DisposeForm(this, disposing);
+            base.Dispose(disposing);
         }
     }
 }
