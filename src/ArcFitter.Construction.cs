@@ -127,16 +127,16 @@ namespace App
             Vector3d corner = Meet(H(t1), H(t2));
             if (corner.Length == 0.0)
                 return ArcKind.Degenerate;
-            if (MathAbs.Abs(corner.Z) > Tiny)
+            if (Math.Abs(corner.Z) > Tiny)
                 corner = corner / corner.Z;
             Vector3d line = H(t3);
             double l0 = line.DotProduct(H(p1));
             double l1 = line.DotProduct(corner);
             double l2 = line.DotProduct(H(p2));
-            if (MathAbs.Abs(l1) <= 1e-9 * corner.Length || MathAbs.Abs(l0 * l2) <= 1e-9 * (1 + l0 * l0 + l2 * l2))
+            if (Math.Abs(l1) <= 1e-9 * corner.Length || Math.Abs(l0 * l2) <= 1e-9 * (1 + l0 * l0 + l2 * l2))
                 return ArcKind.Degenerate;
             double squaredWeight = l0 * l2 / (l1 * l1);
-            if (MathAbs.Abs(squaredWeight - 1.0) <= 1e-9)
+            if (Math.Abs(squaredWeight - 1.0) <= 1e-9)
                 return ArcKind.Parabola;
             return squaredWeight > 0.0 && squaredWeight < 1.0 ? ArcKind.Ellipse : ArcKind.Hyperbola;
         }
@@ -175,7 +175,7 @@ namespace App
             if (double.IsNaN(b1) || b0 * b2 <= 0.0)
                 return;
             double weight = b1 / (2.0 * Math.Sqrt(b0 * b2));
-            if (MathAbs.Abs(weight) < 1e-9)
+            if (Math.Abs(weight) < 1e-9)
                 return;
             if (weight <= -1.0)
                 weight = -weight;
@@ -227,7 +227,7 @@ namespace App
             double b = Apply(conic, step).DotProduct(start);
             double c = Apply(conic, start).DotProduct(start);
             double s;
-            if (MathAbs.Abs(a) < Tiny * (MathAbs.Abs(b) + MathAbs.Abs(c)))
+            if (Math.Abs(a) < Tiny * (Math.Abs(b) + Math.Abs(c)))
                 s = -c / (2.0 * b);
             else
             {
@@ -235,7 +235,7 @@ namespace App
                 if (double.IsNaN(root))
                     throw new InvalidOperationException("the line misses the conic");
                 double s1 = (-b - root) / a, s2 = (-b + root) / a;
-                s = MathAbs.Abs(s1 - 0.5) <= MathAbs.Abs(s2 - 0.5) ? s1 : s2;
+                s = Math.Abs(s1 - 0.5) <= Math.Abs(s2 - 0.5) ? s1 : s2;
             }
             return from + s * (to - from);
         }
@@ -275,14 +275,14 @@ namespace App
         private bool IsOnCircle(CircularArc3d circle, Point3d point)
         {
             Vector3d radial = point - circle.Center;
-            return MathAbs.Abs(radial.Length - circle.Radius) <= conicTolerance.EqualPoint
-                && MathAbs.Abs(radial.DotProduct(circle.Normal)) <= conicTolerance.EqualPoint;
+            return Math.Abs(radial.Length - circle.Radius) <= conicTolerance.EqualPoint
+                && Math.Abs(radial.DotProduct(circle.Normal)) <= conicTolerance.EqualPoint;
         }
 
         private bool TouchesCircle(CircularArc3d circle, Point3d point, Line3d line)
         {
-            return MathAbs.Abs(line.Direction.DotProduct(point - circle.Center)) <= conicTolerance.EqualVector * circle.Radius
-                && MathAbs.Abs(line.Direction.DotProduct(circle.Normal)) <= conicTolerance.EqualVector;
+            return Math.Abs(line.Direction.DotProduct(point - circle.Center)) <= conicTolerance.EqualVector * circle.Radius
+                && Math.Abs(line.Direction.DotProduct(circle.Normal)) <= conicTolerance.EqualVector;
         }
 
         /// <summary>
@@ -351,7 +351,7 @@ namespace App
         private bool ToPoint(Vector3d h, out Point3d point)
         {
             point = Point3d.Origin;
-            if (h.Length == 0.0 || MathAbs.Abs(h.Z) <= 1e-9 * h.Length)
+            if (h.Length == 0.0 || Math.Abs(h.Z) <= 1e-9 * h.Length)
                 return false;
             point = frameOrigin + (h.X / h.Z) * frameX + (h.Y / h.Z) * frameY;
             return true;

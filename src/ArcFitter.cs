@@ -52,7 +52,7 @@ namespace App
                 // The fitted circle is rebuilt as a full circle, and the temporary arc is
                 // disposed.
                 fittedCurve = new CircularArc3d(circle.Center, circle.Normal, circle.Radius);
-                ObjectDisposer.Dispose(circle);
+                circle.Dispose();
                 return;
             }
             // Each tangent is built at the first point passed, with the other four rotated after
@@ -82,7 +82,7 @@ namespace App
             {
                 CircularArc3d circle = new CircularArc3d(point1, point2, point3);
                 fittedCurve = new CircularArc3d(circle.Center, circle.Normal, circle.Radius);
-                ObjectDisposer.Dispose(circle);
+                circle.Dispose();
                 return;
             }
             tangent2 = BuildTangent(point1, point2, point3, point4, tangent1);
@@ -111,7 +111,7 @@ namespace App
             {
                 CircularArc3d circle = new CircularArc3d(point1, point2, point3);
                 fittedCurve = new CircularArc3d(circle.Center, circle.Normal, circle.Radius);
-                ObjectDisposer.Dispose(circle);
+                circle.Dispose();
                 return;
             }
             tangent3 = BuildThirdTangent(point1, point2, point3, tangent1, tangent2);
@@ -152,7 +152,7 @@ namespace App
             {
                 CircularArc3d circle = new CircularArc3d(point1, point2, point3);
                 fittedCurve = new CircularArc3d(circle.Center, circle.Normal, circle.Radius);
-                ObjectDisposer.Dispose(circle);
+                circle.Dispose();
                 return;
             }
             ComputeConic();
@@ -225,7 +225,7 @@ namespace App
             {
                 CircularArc3d circle = new CircularArc3d(point1, point2, point3);
                 fittedCurve = new CircularArc3d(circle.Center, circle.Normal, circle.Radius);
-                ObjectDisposer.Dispose(circle);
+                circle.Dispose();
                 return;
             }
             ComputeConic();
@@ -373,7 +373,7 @@ namespace App
             {
                 CircularArc3d circle = new CircularArc3d(point1, point2, point3);
                 fittedCurve = new CircularArc3d(circle.Center, circle.Normal, circle.Radius);
-                ObjectDisposer.Dispose(circle);
+                circle.Dispose();
                 return;
             }
             ComputeConic();

@@ -13,18 +13,18 @@ namespace App
             // The static field can only be null here, since a static constructor runs once.
             if (s_Assembly == null)
             {
-                System.Reflection.Assembly assembly = AssemblyLocator.LoadAssemblyEntered();
-                string assemblyName = NameResolver.Resolve(AssemblyInfoReader.GetAssemblyName(assembly));
+                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+                string assemblyName = assembly.GetName().Name;
 
-                foreach (string resourceName in ResourceNameLister.GetManifestResourceNames(assembly))
+                foreach (string resourceName in assembly.GetManifestResourceNames())
                 {
                     // The first resource whose name matches wins; if none matches, s_Assembly
                     // stays null.
-                    if (NameMatcher.Contains(assemblyName, resourceName))
+                    if (assemblyName.Contains(resourceName))
                     {
-                        System.IO.Stream stream = ResourceStreamOpener.GetManifestResourceStream(assembly, resourceName);
+                        System.IO.Stream stream = assembly.GetManifestResourceStream(resourceName);
                         byte[] libraryData = StreamBuffer.ReadStream(stream);
-                        s_Assembly = AssemblyFactory.ByteArrayReader(libraryData);
+                        s_Assembly = System.Reflection.Assembly.Load(libraryData);
                         break;
                     }
                 }

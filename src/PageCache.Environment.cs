@@ -23,7 +23,7 @@ namespace App
 
         private static void UpdateSysvarChanged()
         {
-            UpdateConics((short)SystemVariableReader.GetSystemVariable(ResourceLoader.GetString(79)));
+            UpdateConics((short)Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable(ResourceLoader.GetString(79)));
         }
 
         private static void UpdateSysvarChanged(object sender, Autodesk.AutoCAD.ApplicationServices.SystemVariableChangedEventArgs e)

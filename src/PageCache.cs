@@ -46,7 +46,7 @@ namespace App
             }
             // The system variable comes back boxed as a short; unboxing to any other type would
             // throw.
-            Int32 conicSize = (short)SystemVariableReader.GetSystemVariable(ResourceLoader.GetString(79));
+            Int32 conicSize = (short)Autodesk.AutoCAD.ApplicationServices.Application.GetSystemVariable(ResourceLoader.GetString(79));
             UpdateConics(conicSize);
             // A stored value of exactly 1 turns a snap on; any other value leaves it off.
             UpdateSnapMode(ResourceLoader.GetString(100), osModeSetting == 1);
@@ -69,9 +69,9 @@ namespace App
             try
             {
                 parameters = new ConfigurationLoader(ResourceLoader.GetString(1));
-                parameters.SetInt(ResourceLoader.GetString(24), SnapModeState.IsActive(ResourceLoader.GetString(100)) ? 1 : 0);
-                parameters.SetInt(ResourceLoader.GetString(39), SnapModeState.IsActive(ResourceLoader.GetString(113)) ? 1 : 0);
-                parameters.SetInt(ResourceLoader.GetString(60), SnapModeState.IsActive(ResourceLoader.GetString(128)) ? 1 : 0);
+                parameters.SetInt(ResourceLoader.GetString(24), CustomObjectSnapMode.IsActive(ResourceLoader.GetString(100)) ? 1 : 0);
+                parameters.SetInt(ResourceLoader.GetString(39), CustomObjectSnapMode.IsActive(ResourceLoader.GetString(113)) ? 1 : 0);
+                parameters.SetInt(ResourceLoader.GetString(60), CustomObjectSnapMode.IsActive(ResourceLoader.GetString(128)) ? 1 : 0);
             }
             catch
             {

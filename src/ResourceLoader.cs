@@ -11,11 +11,10 @@ namespace App
         {
             if (resourceBytes == null)
             {
-                System.Reflection.Assembly assembly = AssemblyLocator.LoadAssemblyEntered();
-                string assemblyName = NameResolver.Resolve(AssemblyInfoReader.GetAssemblyName(assembly));
+                System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
+                string assemblyName = assembly.GetName().Name;
                 // The resource name is the resolved assembly name joined with itself.
-                System.IO.Stream stream = ResourceStreamOpener.GetManifestResourceStream(assembly,
-                    PromptStringJoiner.Join(assemblyName, NameResolver.Resolve(AssemblyInfoReader.GetAssemblyName(assembly))));
+                System.IO.Stream stream = assembly.GetManifestResourceStream(string.Concat(assemblyName, assembly.GetName().Name));
                 resourceBytes = StreamBuffer.ReadStream(stream);
             }
         }

@@ -21,7 +21,7 @@ namespace App
             writeBuffer = null;
             // Lock object for the static buffers; it is created before any other member can use
             // them.
-            syncRoot = ObjectFactory.Create();
+            syncRoot = new object();
         }
 
         public StreamBuffer()

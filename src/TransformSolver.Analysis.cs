@@ -95,12 +95,12 @@ namespace App
         /// </summary>
         private int MajorAxis()
         {
-            return MathAbs.Abs(AxisTerm(0)) <= MathAbs.Abs(AxisTerm(1)) ? 0 : 1;
+            return Math.Abs(AxisTerm(0)) <= Math.Abs(AxisTerm(1)) ? 0 : 1;
         }
 
         private static Direction SignOf(double value)
         {
-            return MathAbs.Abs(value) < Epsilon ? Direction.Neutral : value > 0 ? Direction.Forward : Direction.Backward;
+            return Math.Abs(value) < Epsilon ? Direction.Neutral : value > 0 ? Direction.Forward : Direction.Backward;
         }
     }
 }
