@@ -22,7 +22,7 @@ namespace App
         {
             // A leading term below 1E-09 in magnitude throws, so the quadratic form is never
             // degenerate.
-            if (Math.Abs(a) < 1E-09)
+            if (Math.Abs(a) < NumericConstants.Epsilon)
             {
                 throw new ArgumentException(Resources.ConstantTermIsZero);
             }

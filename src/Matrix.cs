@@ -47,9 +47,9 @@ namespace App
       {
          // Each dimension must be between 1 and 100 inclusive, otherwise
          // ArgumentOutOfRangeException is thrown.
-         if (NumRows < 1 || NumRows > 100)
+         if (NumRows < 1 || NumRows > MaxSize)
             throw new ArgumentOutOfRangeException();
-         if (NumCols < 1 || NumCols > 100)
+         if (NumCols < 1 || NumCols > MaxSize)
             throw new ArgumentOutOfRangeException();
 
          rows = NumRows;
@@ -62,7 +62,7 @@ namespace App
             lastIndex=-1;
 
          // Always rows by columns. For example, 3x4 allocates 12 zeroed cells.
-         this.values = new double[this.rows-1+1, this.columns-1+1];
+         this.values = new double[this.rows, this.columns];
          System.Array.Clear(this.values, 0, this.values.Length);
       }
       //-----------------------------------------------------------------------
@@ -84,7 +84,7 @@ namespace App
             lastIndex=-1;
 
 
-         this.values = new double[this.rows-1+1, this.columns-1+1];
+         this.values = new double[this.rows, this.columns];
          // Array.Copy on a rectangular array copies in row-major order, so the layout is kept.
          System.Array.Copy(Values, this.values, this.rows * this.columns);
       }
@@ -105,7 +105,7 @@ namespace App
          else
             lastIndex=-1;
 
-         this.values = new double[this.rows-1+1, this.columns-1+1];
+         this.values = new double[this.rows, this.columns];
          System.Array.Copy(ArrayValues.values, this.values, this.rows * this.columns);
       }
       //-----------------------------------------------------------------------

@@ -28,7 +28,7 @@ namespace App
         {
             // A leading term below 1E-09 in magnitude is rejected, since dividing by it would blow
             // up.
-            if (Math.Abs(a) < 1E-09)
+            if (Math.Abs(a) < NumericConstants.Epsilon)
             {
                 throw new ArgumentException(Resources.FirstOrderTermIsZero);
             }

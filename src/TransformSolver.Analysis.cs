@@ -10,8 +10,6 @@ namespace App
     /// </summary>
     public sealed partial class TransformSolver
     {
-        private const double Epsilon = 0.000000001;
-
         private void CalculateALL()
         {
             u = -1.0;
@@ -100,7 +98,7 @@ namespace App
 
         private static Direction SignOf(double value)
         {
-            return Math.Abs(value) < Epsilon ? Direction.Neutral : value > 0 ? Direction.Forward : Direction.Backward;
+            return Math.Abs(value) < NumericConstants.Epsilon ? Direction.Neutral : value > 0 ? Direction.Forward : Direction.Backward;
         }
     }
 }

@@ -44,11 +44,11 @@ namespace App
         /// </summary>
         public TransformSolver(double param1, double param2, double param3, double param4, double param5)
         {
-            if (Math.Abs(param3) < 0.000000001)
+            if (Math.Abs(param3) < NumericConstants.Epsilon)
                 throw new ArgumentException(ResourceLoader.GetString(4615));
-            if (Math.Abs(param4) < 0.000000001)
+            if (Math.Abs(param4) < NumericConstants.Epsilon)
                 throw new ArgumentException(ResourceLoader.GetString(4761));
-            if (Math.Abs(param5) < 0.000000001)
+            if (Math.Abs(param5) < NumericConstants.Epsilon)
                 throw new ArgumentException(ResourceLoader.GetString(4882));
             // Fields are set only after all three checks pass, so a thrown exception leaves no
             // half-built solver.
