@@ -29,48 +29,38 @@ namespace App
 
          // Size in pixels is converted to world units at this location, so the glyph keeps a
          // constant screen size.
-         Point2d point2d = vd.Viewport.GetNumPixelsInUnitSquare(this.location);
-         double num = length * 1.1 / point2d.X;
-         double num3 = num / 2.0;
-         double num4 = 1.0 / point2d.Y;
-         double num5 = 1.0 / point2d.X;
+         Point2d pixelsPerUnit = vd.Viewport.GetNumPixelsInUnitSquare(this.location);
+         double side = length * 1.1 / pixelsPerUnit.X;
+         double half = side / 2.0;
+         double onePixelY = 1.0 / pixelsPerUnit.Y;
+         double onePixelX = 1.0 / pixelsPerUnit.X;
 
-         Matrix3d matrix3d = vd.Viewport.EyeToWorldTransform;
+         Matrix3d eyeToWorld = vd.Viewport.EyeToWorldTransform;
          // The right-hand ends are pulled in by one pixel along X.
-         Point3d pt = new Point3d(this.location.X + num3 - num5, this.location.Y - num3, this.location.Z);
-         Point3d item;
-         item = pt.TransformBy(matrix3d);
+         Point3d point1 = new Point3d(this.location.X + half - onePixelX, this.location.Y - half, this.location.Z).TransformBy(eyeToWorld);
 
-         pt = new Point3d(this.location.X - num3, this.location.Y - num3, this.location.Z );
-         Point3d point3d3=pt.TransformBy(matrix3d);
+         Point3d point2 = new Point3d(this.location.X - half, this.location.Y - half, this.location.Z).TransformBy(eyeToWorld);
 
-         pt = new Point3d(this.location.X - num3, this.location.Y + num3, this.location.Z);
-         Point3d point3d4=pt.TransformBy(matrix3d);
+         Point3d point3 = new Point3d(this.location.X - half, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
 
-         pt = new Point3d(this.location.X + num3 - num5, this.location.Y + num3, this.location.Z);
-         Point3d point3d5=pt.TransformBy(matrix3d);
+         Point3d point4 = new Point3d(this.location.X + half - onePixelX, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
 
-         bool flag = vd.Geometry.WorldLine(item, point3d3);
-         bool flag2 = vd.Geometry.WorldLine(point3d3, point3d4);
-         bool flag3 = vd.Geometry.WorldLine(point3d4, point3d5);
+         vd.Geometry.WorldLine(point1, point2);
+         vd.Geometry.WorldLine(point2, point3);
+         vd.Geometry.WorldLine(point3, point4);
          // Inner bracket, inset by one pixel along each axis.
-         pt = new Point3d(this.location.X + num3 - num5, this.location.Y - num3 + num4, this.location.Z);
+         point1 = new Point3d(this.location.X + half - onePixelX, this.location.Y - half + onePixelY, this.location.Z).TransformBy(eyeToWorld);
 
-         item = pt.TransformBy(matrix3d);
+         point2 = new Point3d(this.location.X - half + onePixelX, this.location.Y - half + onePixelY, this.location.Z).TransformBy(eyeToWorld);
 
-         pt = new Point3d(this.location.X - num3 + num5, this.location.Y - num3 + num4, this.location.Z);
-         point3d3 = pt.TransformBy(matrix3d);
-
-         pt = new Point3d(this.location.X - num3 + num5, this.location.Y + num3 - num4, this.location.Z);
-         point3d4 = pt.TransformBy(matrix3d);
+         point3 = new Point3d(this.location.X - half + onePixelX, this.location.Y + half - onePixelY, this.location.Z).TransformBy(eyeToWorld);
          
 
-         pt = new Point3d(this.location.X + num3 - num5, this.location.Y + num3 - num4, this.location.Z);
-         point3d5 = pt.TransformBy(matrix3d);
+         point4 = new Point3d(this.location.X + half - onePixelX, this.location.Y + half - onePixelY, this.location.Z).TransformBy(eyeToWorld);
 
-         bool flag4 = vd.Geometry.WorldLine(item, point3d3);
-         bool flag5 = vd.Geometry.WorldLine(point3d3, point3d4);
-         bool flag6 = vd.Geometry.WorldLine(point3d4, point3d5);
+         vd.Geometry.WorldLine(point1, point2);
+         vd.Geometry.WorldLine(point2, point3);
+         vd.Geometry.WorldLine(point3, point4);
       }
 #endregion Methods
 

@@ -28,50 +28,40 @@ namespace App
 
          int length=AutoCAD.Size;
 
-         Point2d point2d = vd.Viewport.GetNumPixelsInUnitSquare(this.location);
+         Point2d pixelsPerUnit = vd.Viewport.GetNumPixelsInUnitSquare(this.location);
          // Side in world units is Size times 1.1 divided by pixels per unit. For example, 10 at 22
          // pixels per unit gives 0.5.
-         double num = length * 1.1 / point2d.X;
-         double num3 = num / 2.0;
-         double num4 = 1.0 / point2d.Y;
-         double num5 = 1.0 / point2d.X;
+         double side = length * 1.1 / pixelsPerUnit.X;
+         double half = side / 2.0;
+         double onePixelY = 1.0 / pixelsPerUnit.Y;
+         double onePixelX = 1.0 / pixelsPerUnit.X;
 
          // Corners are built in eye space and then mapped to world space, so the square stays
          // facing the screen.
-         Matrix3d matrix3d = vd.Viewport.EyeToWorldTransform;
-         Point3d ptBase = new Point3d(this.location.X - num3, this.location.Y - num3, this.location.Z);
-         Point3d item = ptBase.TransformBy(matrix3d);
+         Matrix3d eyeToWorld = vd.Viewport.EyeToWorldTransform;
+         Point3d point1 = new Point3d(this.location.X - half, this.location.Y - half, this.location.Z).TransformBy(eyeToWorld);
 
-         ptBase = new Point3d(this.location.X - num3, this.location.Y + num3, this.location.Z);
-         Point3d point3d3 = ptBase.TransformBy(matrix3d);
+         Point3d point2 = new Point3d(this.location.X - half, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
 
          // The right edge stops one pixel short, so the outline does not overdraw the inner frame.
-         ptBase = new Point3d(this.location.X + num3 - num5, this.location.Y + num3, this.location.Z);
-         Point3d point3d4 = ptBase.TransformBy(matrix3d);
+         Point3d point3 = new Point3d(this.location.X + half - onePixelX, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
 
-         bool flag = vd.Geometry.WorldLine(item, point3d3);
-         bool flag2 = vd.Geometry.WorldLine(point3d3, point3d4);
+         vd.Geometry.WorldLine(point1, point2);
+         vd.Geometry.WorldLine(point2, point3);
          // Inner frame, inset by one pixel on each side.
-         ptBase = new Point3d(this.location.X - num3 + num5, this.location.Y - num3, this.location.Z);
-
-         item = ptBase.TransformBy(matrix3d);
-         ptBase = new Point3d(this.location.X - num3 + num5, this.location.Y + num3 - num4, this.location.Z);
-         point3d3 = ptBase.TransformBy(matrix3d);
-         ptBase = new Point3d(this.location.X + num3 - num5, this.location.Y + num3 - num4, this.location.Z);
-         point3d4 = ptBase.TransformBy(matrix3d);
-         bool flag3 = vd.Geometry.WorldLine(item, point3d3);
-         bool flag4 = vd.Geometry.WorldLine(point3d3, point3d4);
+         point1 = new Point3d(this.location.X - half + onePixelX, this.location.Y - half, this.location.Z).TransformBy(eyeToWorld);
+         point2 = new Point3d(this.location.X - half + onePixelX, this.location.Y + half - onePixelY, this.location.Z).TransformBy(eyeToWorld);
+         point3 = new Point3d(this.location.X + half - onePixelX, this.location.Y + half - onePixelY, this.location.Z).TransformBy(eyeToWorld);
+         vd.Geometry.WorldLine(point1, point2);
+         vd.Geometry.WorldLine(point2, point3);
          // A short stroke from two pixels in from the left edge to the centre, plus a parallel
          // stroke one pixel below it.
-         ptBase = new Point3d(this.location.X - num3 + num5 + num5, this.location.Y, this.location.Z);
-         item = ptBase.TransformBy(matrix3d);
-         ptBase = new Point3d(this.location.X - num3 + num5 + num5, this.location.Y - num4, this.location.Z);
-         point3d3 = ptBase.TransformBy(matrix3d);
+         point1 = new Point3d(this.location.X - half + onePixelX + onePixelX, this.location.Y, this.location.Z).TransformBy(eyeToWorld);
+         point2 = new Point3d(this.location.X - half + onePixelX + onePixelX, this.location.Y - onePixelY, this.location.Z).TransformBy(eyeToWorld);
 
-         ptBase = new Point3d(this.location.X, this.location.Y - num4, this.location.Z);
-         point3d4 = ptBase.TransformBy(matrix3d);
-         bool flag5 = vd.Geometry.WorldLine(item, this.location.TransformBy(matrix3d));
-         bool flag6 = vd.Geometry.WorldLine(point3d3, point3d4);
+         point3 = new Point3d(this.location.X, this.location.Y - onePixelY, this.location.Z).TransformBy(eyeToWorld);
+         vd.Geometry.WorldLine(point1, this.location.TransformBy(eyeToWorld));
+         vd.Geometry.WorldLine(point2, point3);
       }
 #endregion Methods
 

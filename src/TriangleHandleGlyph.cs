@@ -30,39 +30,32 @@ namespace App
 
          // Converts the size in pixels to world units at this location. For example, Size 10 at 20
          // pixels per unit gives 0.6 units across.
-         Point2d point2d = vd.Viewport.GetNumPixelsInUnitSquare(this.location);
+         Point2d pixelsPerUnit = vd.Viewport.GetNumPixelsInUnitSquare(this.location);
 
-         double radius = length * 1.2 / point2d.X;
+         double width = length * 1.2 / pixelsPerUnit.X;
             
          // Half width of the glyph.
-         double num3 = radius / 2.0;
-         // One pixel in world units along Y; num5 is the same along X.
-         double num4 = 1.0 / point2d.Y;
-         double num5 = 1.0 / point2d.X;
+         double half = width / 2.0;
+         // One pixel in world units along Y; onePixelX is the same along X.
+         double onePixelY = 1.0 / pixelsPerUnit.Y;
+         double onePixelX = 1.0 / pixelsPerUnit.X;
 
          // Corners are laid out in eye space and then mapped to world space, so the glyph faces
          // the viewer.
-         Matrix3d matrix3d = vd.Viewport.EyeToWorldTransform;
+         Matrix3d eyeToWorld = vd.Viewport.EyeToWorldTransform;
 
-         Point3d pt= new Point3d(this.location.X - num3, this.location.Y + num3, this.location.Z);
-
-         Point3d item = pt.TransformBy(matrix3d);
-         pt = new Point3d(this.location.X, this.location.Y - num3, this.location.Z);
-         Point3d point3d3 = pt.TransformBy(matrix3d);
-         pt = new Point3d(this.location.X + num3, this.location.Y + num3, this.location.Z);
-         Point3d point3d4 = pt.TransformBy(matrix3d);
-         bool flag = vd.Geometry.WorldLine(item, point3d3);
-         bool flag2 = vd.Geometry.WorldLine(point3d3, point3d4);
+         Point3d point1 = new Point3d(this.location.X - half, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
+         Point3d point2 = new Point3d(this.location.X, this.location.Y - half, this.location.Z).TransformBy(eyeToWorld);
+         Point3d point3 = new Point3d(this.location.X + half, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
+         vd.Geometry.WorldLine(point1, point2);
+         vd.Geometry.WorldLine(point2, point3);
          // The inner V is inset by one pixel at each side and two pixels at the tip, giving a
          // double-width outline.
-         pt = new Point3d(this.location.X - num3 + num5, this.location.Y + num3, this.location.Z);
-         item = pt.TransformBy(matrix3d);
-         pt = new Point3d(this.location.X, this.location.Y - num3 + num4 + num4, this.location.Z);
-         point3d3 = pt.TransformBy(matrix3d);
-         pt = new Point3d(this.location.X + num3 - num5, this.location.Y + num3, this.location.Z);
-         point3d4 = pt.TransformBy(matrix3d);
-         bool flag3 = vd.Geometry.WorldLine(item, point3d3);
-         bool flag4 = vd.Geometry.WorldLine(point3d3, point3d4);
+         point1 = new Point3d(this.location.X - half + onePixelX, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
+         point2 = new Point3d(this.location.X, this.location.Y - half + onePixelY + onePixelY, this.location.Z).TransformBy(eyeToWorld);
+         point3 = new Point3d(this.location.X + half - onePixelX, this.location.Y + half, this.location.Z).TransformBy(eyeToWorld);
+         vd.Geometry.WorldLine(point1, point2);
+         vd.Geometry.WorldLine(point2, point3);
       }
 #endregion Methods
 
