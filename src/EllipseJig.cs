@@ -26,7 +26,7 @@ namespace App
         /// The transform maps the fixed view direction and X axis into the space used for
         /// projecting the cursor.
         /// </summary>
-        public EllipseJig(Point3d point, Ellipse ellipse, Matrix3d transform) : base((Entity) (ellipse.Clone() as Ellipse))
+        public EllipseJig(Point3d point, Ellipse ellipse, Matrix3d transform) : base((Entity) ellipse.Clone())
         {
             this.cursorPoint = point;
             this.ellipsePlane = new Plane(ellipse.Center, ellipse.Normal);

@@ -9,7 +9,7 @@ namespace App
         /// The end of the polyline nearer the picked point moves along the fitted conic; the other
         /// end stays, with its tangent as the line that the middle control point slides on.
         /// </summary>
-        public SplineCurveJig(Point3d point, Polyline polyline, ArcFitter fitter, Matrix3d transform) : base((Entity) (polyline.Clone() as Polyline))
+        public SplineCurveJig(Point3d point, Polyline polyline, ArcFitter fitter, Matrix3d transform) : base((Entity) polyline.Clone())
         {
             this.cursorPoint = point;
             this.geometry = fitter;

@@ -92,8 +92,8 @@ namespace App
                 // The weight comes from the ratio r of the two distances from the midpoint. For
                 // example, r = 0.25 gives w = 0.25 / 0.75 = 1/3. As r approaches 1 the weight
                 // grows without bound.
-                double num3 = midPoint.DistanceTo(projectedPoint) / midPoint.DistanceTo(this.intersectionPoint);
-                double num4 = num3 / (1.0 - num3);
+                double ratio = midPoint.DistanceTo(projectedPoint) / midPoint.DistanceTo(this.intersectionPoint);
+                double weight = ratio / (1.0 - ratio);
                 if (this.curve != null)
                 {
                     // The previous frame's curve is disposed before it is replaced, so only one
@@ -104,19 +104,16 @@ namespace App
                 // Index 1 is the middle control point of the degree-2 curve. Only this point and
                 // its weight follow the drag.
                 this.controlPoints[1] = this.intersectionPoint;
-                this.weights[1] = num4;
+                this.weights[1] = weight;
                 this.curve = new NurbCurve3d(2, this.knots, this.controlPoints, this.weights, false);
                 Polyline polyline = base.Entity as Polyline;
                 // Writes one vertex per sample, so the polyline must already hold at least 24
                 // vertices.
                 PointOnCurve3d[] samplePoints = this.curve.GetSamplePoints(24);
-                int num5 = 0;
+                int vertex = 0;
                 foreach (PointOnCurve3d sample in samplePoints)
                 {
-                    Polyline polyline2 = polyline;
-                    int index = num5++;
-                    Point3d point = sample.Point;
-                    polyline2.SetPointAt(index, point.Convert2d(this.drawingPlane));
+                    polyline.SetPointAt(vertex++, sample.Point.Convert2d(this.drawingPlane));
                 }
             }
             catch (Exception)

@@ -94,13 +94,10 @@ namespace App
                 Polyline polyline = base.Entity as Polyline;
                 // Needs at least 24 polyline vertices, one per sample written below.
                 PointOnCurve3d[] samplePoints = this.curve.GetSamplePoints(24);
-                int num5 = 0;
+                int vertex = 0;
                 foreach (PointOnCurve3d sample in samplePoints)
                 {
-                    Polyline polyline2 = polyline;
-                    int index = num5++;
-                    Point3d point = sample.Point;
-                    polyline2.SetPointAt(index, point.Convert2d(this.drawingPlane));
+                    polyline.SetPointAt(vertex++, sample.Point.Convert2d(this.drawingPlane));
                 }
             }
             catch (Exception)
