@@ -21,19 +21,19 @@ namespace App
         {
             conicRestrictCurve = new CircularArc3d();
         }
-        public ArcWrapper(CircularArc3d sarCurve)
+        public ArcWrapper(CircularArc3d arc)
         {
             // Only the center, normal and radius are copied, so the start and end angles of the
             // source arc are dropped.
             conicRestrictCurve = new CircularArc3d(
-                sarCurve.Center,
-                sarCurve.Normal,
-                sarCurve.Radius);
+                arc.Center,
+                arc.Normal,
+                arc.Radius);
         }
 
-        public ArcWrapper(Point3d p1r, Vector3d vN, double dRadius)
+        public ArcWrapper(Point3d center, Vector3d normal, double radius)
         {
-            conicRestrictCurve = new CircularArc3d(p1r, vN, dRadius);
+            conicRestrictCurve = new CircularArc3d(center, normal, radius);
         }
         public ArcWrapper(Point3d p1, Point3d p2, Point3d p3)
         {
@@ -45,12 +45,12 @@ namespace App
                 conicSegment.Normal,
                 conicSegment.Radius);
         }
-        public ArcWrapper(Circle sarCurve)
+        public ArcWrapper(Circle circle)
         {
             conicRestrictCurve = new CircularArc3d(
-                sarCurve.Center,
-                sarCurve.Normal,
-                sarCurve.Radius);
+                circle.Center,
+                circle.Normal,
+                circle.Radius);
         }
 
     }
