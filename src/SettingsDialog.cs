@@ -46,9 +46,9 @@ namespace App
             this.Text = ResourceLoader.GetString(449);
             imagenCuadro.BackColor = Color.FromArgb(254, 252, 240);
             int subdiv = 0;
-            int subdivSet1 = 0;
-            int subdivSet2 = 0;
-            int subdivSet3 = 0;
+            int subdivKind = 0;
+            int subdivMethodIndex = 0;
+            int unitKind = 0;
             ConfigurationLoader parameters;
             // If reading fails partway through, the values read so far are kept and the rest keep
             // their defaults.
@@ -58,9 +58,9 @@ namespace App
                 // A stored 0 means metric; any other value means not metric.
                 isMetric = parameters.GetInt(ResourceLoader.GetString(892)) == 0;
                 subdiv = parameters.GetInt(ResourceLoader.GetString(905));
-                subdivSet1 = parameters.GetInt(ResourceLoader.GetString(916));
-                subdivSet2 = parameters.GetInt(ResourceLoader.GetString(925));
-                subdivSet3 = parameters.GetInt(ResourceLoader.GetString(936));
+                subdivKind = parameters.GetInt(ResourceLoader.GetString(916));
+                subdivMethodIndex = parameters.GetInt(ResourceLoader.GetString(925));
+                unitKind = parameters.GetInt(ResourceLoader.GetString(936));
                 // The defaults 0.25 and 0.75 are used only when the key is missing; the text is
                 // formatted for display.
                 minValue = parameters.GetDouble(ResourceLoader.GetString(959), 0.25).ToString();
@@ -72,7 +72,7 @@ namespace App
 
             // 0 shows the min value, 1 shows a fixed text with the box disabled, and any other
             // value shows the max value.
-            switch (subdivSet1)
+            switch (subdivKind)
             {
                 case 0:
                     subdivNone.Checked = true;
@@ -96,12 +96,12 @@ namespace App
                     if (subdiv == 0) subdivValue.Enabled = true;
                     break;
             }
-            // subdivSet2 is used directly as the combo index, so it must lie within the item
+            // subdivMethodIndex is used directly as the combo index, so it must lie within the item
             // count.
-            subdivMethod.SelectedIndex = subdivSet2;
+            subdivMethod.SelectedIndex = subdivMethodIndex;
             // Units 0 to 4 map to their own buttons; any other value, negative included, selects
             // fractional.
-            switch (subdivSet3)
+            switch (unitKind)
             {
                 case 0:
                     architectUnit.Checked = true;
