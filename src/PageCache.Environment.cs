@@ -36,8 +36,8 @@ namespace App
         /// </summary>
         private static void ConicsEnvironment()
         {
-            objectSnapModeKon = new CustomObjectSnapMode(ResourceLoader.GetString(100), ResourceLoader.GetString(100), ResourceLoader.GetString(100), subdivEntHihglighter);
-            objectSnapModeKonTan = new CustomObjectSnapMode(ResourceLoader.GetString(113), ResourceLoader.GetString(113), ResourceLoader.GetString(113), UnSubdivEntHihglighter);
+            objectSnapModeKon = new CustomObjectSnapMode(ResourceLoader.GetString(100), ResourceLoader.GetString(100), ResourceLoader.GetString(100), subdivEntHighlighter);
+            objectSnapModeKonTan = new CustomObjectSnapMode(ResourceLoader.GetString(113), ResourceLoader.GetString(113), ResourceLoader.GetString(113), unSubdivEntHighlighter);
             objectSnapModeKonErt = new CustomObjectSnapMode(ResourceLoader.GetString(128), ResourceLoader.GetString(128), ResourceLoader.GetString(128), parametricCircleHighlighter);
         }
     }

@@ -17,9 +17,9 @@ namespace App
         {
         }
         private static ViewHelpers conicHighlighter = new ViewHelpers();
-        private static SquareHandleGlyph subdivEntHihglighter = new SquareHandleGlyph();
-        private static GlyphHelpers AuxPointHighlighter = new GlyphHelpers();
-        private static TriangleHandleGlyph UnSubdivEntHihglighter = new TriangleHandleGlyph();
+        private static SquareHandleGlyph subdivEntHighlighter = new SquareHandleGlyph();
+        private static GlyphHelpers auxPointHighlighter = new GlyphHelpers();
+        private static TriangleHandleGlyph unSubdivEntHighlighter = new TriangleHandleGlyph();
         private static DrawingHelpers parametricPointHighlighter = new DrawingHelpers();
         private static DiamondHandleGlyph parametricCircleHighlighter = new DiamondHandleGlyph();
         /// <summary>
