@@ -43,7 +43,7 @@ namespace App
          this.ownerId = ObjectId.Null;
          this.startValue = start;
          this.endValue = end;
-         this.firstPoint = (this.secondPoint = (this.thirdPoint = Point3d.Origin));
+         this.firstPoint = this.secondPoint = this.thirdPoint = Point3d.Origin;
          this.scale = 1.0;
       }
 
@@ -58,7 +58,7 @@ namespace App
          this.ownerId = owner;
          this.startValue = start;
          this.endValue = end;
-         this.firstPoint = (this.secondPoint = (this.thirdPoint = Point3d.Origin));
+         this.firstPoint = this.secondPoint = this.thirdPoint = Point3d.Origin;
          this.scale = 1.0;
       }
 
@@ -75,7 +75,7 @@ namespace App
          this.secondPoint = second;
          this.thirdPoint = third;
          this.scale = factor;
-         this.startValue = (this.endValue = 0.0);
+         this.startValue = this.endValue = 0.0;
       }
 
       /// <summary>
@@ -91,7 +91,7 @@ namespace App
          this.secondPoint = second;
          this.thirdPoint = third;
          this.scale = factor;
-         this.startValue = (this.endValue = 0.0);
+         this.startValue = this.endValue = 0.0;
       }
    }
 }

@@ -89,14 +89,14 @@ namespace App
          System.Array.Copy(Values, this.values, this.rows * this.columns);
       }
       //-----------------------------------------------------------------------
-      public Matrix(Matrix ArrayValues)
+      public Matrix(Matrix source)
       {
          //copy values from another instance of this object
 
-         rows = ArrayValues.NumRows;
+         rows = source.NumRows;
          // Copy constructor: the new matrix gets its own storage, so later edits do not touch the
          // source.
-         columns = ArrayValues.NumColumns;
+         columns = source.NumColumns;
 
          this.isSquare=(this.columns==this.rows);
 
@@ -106,7 +106,7 @@ namespace App
             lastIndex=-1;
 
          this.values = new double[this.rows, this.columns];
-         System.Array.Copy(ArrayValues.values, this.values, this.rows * this.columns);
+         System.Array.Copy(source.values, this.values, this.rows * this.columns);
       }
       //-----------------------------------------------------------------------
       public override bool Equals(object obj)
