@@ -14,7 +14,7 @@ namespace App
                 System.Reflection.Assembly assembly = System.Reflection.Assembly.GetExecutingAssembly();
                 string assemblyName = assembly.GetName().Name;
                 // The resource name is the resolved assembly name joined with itself.
-                System.IO.Stream stream = assembly.GetManifestResourceStream(string.Concat(assemblyName, assembly.GetName().Name));
+                System.IO.Stream stream = assembly.GetManifestResourceStream(string.Concat(assemblyName, assemblyName));
                 resourceBytes = StreamBuffer.ReadStream(stream);
             }
         }
